@@ -1,4 +1,3 @@
-using Calcular_Ciclo_Periodo;
 using ADODB;
 using MSDASC;
 using System;
