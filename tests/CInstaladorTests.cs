@@ -1,8 +1,80 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration.Install;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
 using Grupos_PreInscritosxCicloEscolar;
 using Xunit;
 
 public class CInstaladorTests
 {
+    // Mono reads the fixed Windows target folder as part of a file name in the current folder.
+    const string Config = @"C:\Program Files\Campus Norte\MateriasRepetidas\App.exe.config";
+    const string Old = "<configuration><connectionStrings><add name=\"old\" connectionString=\"Data Source=old\" /></connectionStrings></configuration>";
+
+    public CInstaladorTests()
+    {
+        Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName);
+        File.WriteAllText(Config.Replace(".config", ""), "");
+        File.WriteAllText(Config, Old);
+    }
+
+    // Runs Install as the example does; each form that opens gets the connection typed and OK
+    // when it has a text box and a connection is given, else it is closed. Returns the forms seen.
+    static int Install(string configFile, string connection)
+    {
+        var installer = new CInstalador { Context = new InstallContext() };
+        installer.Context.Parameters["configFile"] = configFile;
+        var seen = new List<Form>();
+        using (var timer = new Timer { Interval = 200 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (var form in Application.OpenForms.Cast<Form>().Except(seen).ToList())
+                {
+                    seen.Add(form);
+                    var text = form.Controls.OfType<TextBox>().FirstOrDefault();
+                    if (text != null && connection != null)
+                    {
+                        text.Text = connection;
+                        form.AcceptButton.PerformClick();
+                    }
+                    else
+                        form.Close();
+                }
+            };
+            timer.Start();
+            installer.Install(new Hashtable());
+        }
+        return seen.Count;
+    }
+
+    [Fact]
+    public void Install_Confirmed_LeavesOnlyTheAdjustedConnection()
+    {
+        Assert.Equal(1, Install("App.exe", "Provider=SQLOLEDB.1;Data Source=srv;Initial Catalog=Escolar;"));
+        var added = XDocument.Load(Config).Descendants("add").Single();
+        Assert.Equal("Verificar_Numero_Oportunidad.My.MySettings.sqlconexion", (string)added.Attribute("name"));
+        Assert.Equal("Data Source=srv;Initial Catalog=Escolar;;", (string)added.Attribute("connectionString"));
+    }
+
+    [Fact]
+    public void Install_Cancelled_WritesNothing()
+    {
+        Assert.Equal(1, Install("App.exe", null));
+        Assert.Equal(Old, File.ReadAllText(Config));
+    }
+
+    [Fact]
+    public void Install_ProgramMissing_ShowsTheErrorAndCompletes()
+    {
+        Assert.Equal(2, Install("Missing.exe", "Data Source=srv"));
+        Assert.Equal(Old, File.ReadAllText(Config));
+        Assert.False(File.Exists(@"C:\Program Files\Campus Norte\MateriasRepetidas\Missing.exe.config"));
+    }
+
     [Fact]
     public void GetAdjustedConnectionString_DropsEveryPairThatMentionsProvider()
     {
