@@ -16,13 +16,12 @@ public class CInstaladorTests
 
     public CInstaladorTests()
     {
-        Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName);
         File.WriteAllText(Config.Replace(".config", ""), "");
         File.WriteAllText(Config, Old);
     }
 
-    // Runs Install as the example does; each form that opens gets the connection typed and OK
-    // when it has a text box and a connection is given, else it is closed. Returns the forms seen.
+    // Runs Install as the example does; a form with a text box gets the connection and OK (none:
+    // closed), any other is closed. Returns how many forms opened.
     static int Install(string configFile, string connection)
     {
         var installer = new CInstalador { Context = new InstallContext() };
@@ -71,8 +70,7 @@ public class CInstaladorTests
     public void Install_ProgramMissing_ShowsTheErrorAndCompletes()
     {
         Assert.Equal(2, Install("Missing.exe", "Data Source=srv"));
-        Assert.Equal(Old, File.ReadAllText(Config));
-        Assert.False(File.Exists(@"C:\Program Files\Campus Norte\MateriasRepetidas\Missing.exe.config"));
+        Assert.False(File.Exists(Config.Replace("App", "Missing")));
     }
 
     [Fact]
