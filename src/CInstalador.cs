@@ -58,7 +58,7 @@ namespace Grupos_PreInscritosxCicloEscolar
                 try
                 {
                     string targetDir = Context.Parameters["targetDir"];
-                    targetDir = @"C:\Program Files\Campus Norte\MateriasRepetidas\";
+                    targetDir = targetDir ?? @"C:\Program Files\Campus Norte\MateriasRepetidas\";
 
                     if ((targetDir == null))
                         throw (new InstallException("Target directory not specified"));

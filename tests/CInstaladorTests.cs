@@ -22,10 +22,11 @@ public class CInstaladorTests
 
     // Runs Install as the example does; a form with a text box gets the connection and OK (none:
     // closed), any other is closed. Returns how many forms opened.
-    static int Install(string configFile, string connection)
+    static int Install(string configFile, string connection, string targetDir = null)
     {
         var installer = new CInstalador { Context = new InstallContext() };
         installer.Context.Parameters["configFile"] = configFile;
+        installer.Context.Parameters["targetDir"] = targetDir;
         var seen = new List<Form>();
         using (var timer = new Timer { Interval = 200 })
         {
@@ -57,6 +58,13 @@ public class CInstaladorTests
         var added = XDocument.Load(Config).Descendants("add").Single();
         Assert.Equal("Verificar_Numero_Oportunidad.My.MySettings.sqlconexion", (string)added.Attribute("name"));
         Assert.Equal("Data Source=srv;Initial Catalog=Escolar;;", (string)added.Attribute("connectionString"));
+
+        // A target folder passed by the setup host is used instead of the fixed one.
+        Directory.CreateDirectory("other");
+        File.WriteAllText("other/App.exe", "");
+        File.WriteAllText("other/App.exe.config", Old);
+        Install("App.exe", "Data Source=other", "other/");
+        Assert.Equal("Data Source=other;", (string)XDocument.Load("other/App.exe.config").Descendants("add").Single().Attribute("connectionString"));
     }
 
     [Fact]
