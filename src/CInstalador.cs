@@ -50,7 +50,7 @@ namespace Grupos_PreInscritosxCicloEscolar
             base.Install(stateSaver);
             var dl = new MSDASC.DataLinksClass();
             ADODB.Connection cn = new ADODB.ConnectionClass();
-            Object objcn = (Object)cn;
+            Object objcn = cn;
             // Nothing is written unless the installer confirms the Data Links dialog; cancelling
             // leaves the configuration file as it was.
             if (dl.PromptEdit(ref objcn) == true)
@@ -90,8 +90,7 @@ namespace Grupos_PreInscritosxCicloEscolar
                 {
                     // Errors are only shown in a message box and not rethrown, so the installation
                     // still completes after a failure.
-                    var ex1 = ex;
-                    MessageBox.Show(ex1.ToString());
+                    MessageBox.Show(ex.ToString());
                 }
             }/*PromptEdit='OpenDialog*/
         }//Install
