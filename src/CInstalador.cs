@@ -99,7 +99,7 @@ namespace Grupos_PreInscritosxCicloEscolar
         {
             // Each ';'-separated pair is kept unless it contains "provider" in any case, so a pair
             // whose value merely contains that word is dropped too.
-            string[] originalParams = connectionString.Split(Convert.ToChar(";"));
+            string[] originalParams = connectionString.Split(';');
             var newConnString = new StringBuilder();
             foreach (string s in originalParams)
                 if (!Regex.IsMatch(s, "provider", RegexOptions.IgnoreCase | RegexOptions.Compiled))
